@@ -1,0 +1,42 @@
+using System;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Web.Base;
+using SystemFramework;
+using SystemFramework.Helper.DataAccess;
+using BusinessRule;
+using DataEntity;
+
+namespace Web.Manage.Login
+{
+	/// <summary>
+	/// LoginSuccess 的摘要说明。
+	/// </summary>
+	public class LoginSuccess : Web.Base.PageBase
+	{
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			Response.Redirect("../Vote/");
+		}
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器
+		/// 修改此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Web.Base;
+using SystemFramework;
+using SystemFramework.Helper.DataAccess;
+using BusinessRule;
+using DataEntity;
+
+namespace Web.Manage.Vote
+{
+	/// <summary>
+	/// index 的摘要说明。
+	/// </summary>
+	public class index : Web.Base.PageBase
+	{
+	
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+			if (CurrentUser.Power == "NO")
+				this.Page.RegisterClientScriptBlock("alert", SysFunction.FormateScriptMessage("您没有权限查看该页面!", "../Login/Login.aspx"));
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器
+		/// 修改此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}
