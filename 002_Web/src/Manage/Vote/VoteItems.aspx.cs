@@ -138,6 +138,14 @@ namespace Web.Manage.Vote {
 				}
 			}
 		}
+		private void VoteItemsDataList_ItemCreated(object sender, System.Web.UI.WebControls.DataListItemEventArgs e)
+		{
+			//绑定删除按钮的事件
+			foreach(DataListItem item in VoteItemsDataList.Items)
+			{
+				((Button)item.FindControl("btnAction")).Attributes.Add("onclick","return confirm('您真的要删除此投票项吗？')");
+			}
+		}
 		#endregion
 	}
 }
