@@ -65,6 +65,7 @@ namespace Web.Manage.Vote {
 		{    
 			this.VoteDataGrid.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.VoteDataGrid_ItemCreated);
 			this.VoteDataGrid.ItemCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.VoteDataGrid_ItemCommand);
+			this.VoteDataGrid.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.VoteDataGrid_PageIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
