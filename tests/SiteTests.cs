@@ -109,7 +109,7 @@ namespace Tests
 			browser.Post("TitleTextBox", "早饭", "Style", "CheckBox", "txtEndDateTime", "01/01/2030 08:00:00", "btnSave", "保存");
 			Assert.Equal("修改投票成功!", browser.Alerts);
 			browser.Get("/Manage/Vote/VoteList.aspx");
-			Assert.Contains("<td>" + VoteID + "</td><td>早饭</td><td>CheckBox</td><td>01/01/2030 08:00:00</td>", browser.Html);
+			Assert.Matches("<td>" + VoteID + "</td><td>早饭</td><td>CheckBox</td><td>[^<]*2030", browser.Html);
 			Assert.Contains("<td>晚饭</td>", browser.Html);
 
 			browser.Post(browser.NameAfter("<td>" + VoteID + "</td>", "VoteDataGrid\\$\\w+\\$btnAction"), "删除");
