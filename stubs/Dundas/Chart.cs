@@ -70,7 +70,6 @@ namespace Dundas.Charting.WebControl
 	/// </summary>
 	public class Series
 	{
-		public string Name;
 		public string ToolTip = "";
 		public string LegendToolTip = "";
 		public string Href = "";
@@ -90,7 +89,6 @@ namespace Dundas.Charting.WebControl
 		public Series Add(string name)
 		{
 			Series series = new Series();
-			series.Name = name;
 			Add(series);
 			return series;
 		}

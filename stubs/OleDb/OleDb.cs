@@ -92,7 +92,6 @@ namespace System.Data.OleDb
 
 		public CommandType CommandType
 		{
-			get {return Command.CommandType;}
 			set {Command.CommandType = value;}
 		}
 
