@@ -76,6 +76,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UsersAreListedNewestFirstAcrossMonthsAndYears()
+		{
+			DataAccess.Vote oVote = new DataAccess.Vote();
+			VoteDataSet oVoteDataSet = new VoteDataSet();
+			foreach (DateTime date in new DateTime[] {new DateTime(2026, 12, 18, 13, 0, 0), new DateTime(2027, 1, 5, 9, 0, 0), new DateTime(2026, 3, 1)})
+			{
+				VoteDataSet.Vote_UserTBRow drUser = oVoteDataSet.Vote_UserTB.NewVote_UserTBRow();
+				drUser.UserName = date.ToString("yyyy-MM-dd");
+				drUser.Password = "pw";
+				drUser.Power = "User";
+				drUser.CreateDateTime = date;
+				Assert.Equal(1, oVote.InsertUser(drUser));
+			}
+			string result = "";
+			IDataReader dr = oVote.GetUserDataReader(20, "1=1 ORDER BY CreateDateTime DESC");
+			while (dr.Read())
+				result += dr["UserName"] + " ";
+			dr.Close();
+			Assert.Equal("2027-01-05 2026-12-18 2026-03-01 admin", result.Trim());
+			Assert.Equal(new DateTime(2027, 1, 5, 9, 0, 0), oVote.FillUserDataSet(20, "1=1 ORDER BY CreateDateTime DESC").Vote_UserTB[0].CreateDateTime);
+		}
+
+		[Fact]
 		public void VoteIsAddedUpdatedAndRemoved()
 		{
 			int VoteID = NewVote("午饭");

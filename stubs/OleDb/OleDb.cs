@@ -1,7 +1,8 @@
 // 替身（stand-in）：System.Data.OleDb 与 Jet（Access）数据库引擎。
 // Mono 的 OleDb 各类均未实现，Linux 上也没有 Jet 引擎；这里只写 OledbHelper 与 Vote.cs 调用的成员，
 // 交给 Mono.Data.Sqlite 执行：连接字符串中的 Data Source 即 SQLite 数据库文件，
-// Jet 的 "Select Top N ..." 改写为 SQLite 的 "Select ... LIMIT N"，其余SQL原样执行。
+// Jet 的 "Select Top N ..." 改写为 SQLite 的 "Select ... LIMIT N"，其余SQL原样执行；
+// 参数值为 DateTime.ToString() 的日期字符串时如 Jet 一样按日期交给 SQLite（DATETIME 列存 ISO 8601 文本）。
 // 与 OledbHelper 一同编译进 DataAccess 程序集，优先于 System.Data 中的同名类型（CS0436）。
 using System;
 using System.Data;
@@ -70,7 +71,12 @@ namespace System.Data.OleDb
 
 		public void Add(OleDbParameter parameter)
 		{
-			_Command.Parameters.Add(new SqliteParameter(parameter.ParameterName, parameter.Value));
+			object value = parameter.Value;
+			DateTime dateValue;
+			// 与 Jet 相同：DateTime.ToString() 的日期字符串按日期存入，SQLite 的 DATETIME 列因此按时间排序
+			if (value is string && DateTime.TryParse((string)value, out dateValue) && dateValue.ToString() == (string)value)
+				value = dateValue;
+			_Command.Parameters.Add(new SqliteParameter(parameter.ParameterName, value));
 		}
 	}
 
