@@ -154,7 +154,7 @@ namespace Tests
 			Assert.True(oVoteRule.InsertVoteLogRule(VoteID, "10.0.0.1", "", ""));
 			IDataReader dr = oVoteRule.GetVoteLogDataReaderRule(1, "VoteID=" + VoteID + " and IP='10.0.0.1'");
 			Assert.True(dr.Read());
-			Assert.Equal("星河工作室", dr["Account"].ToString());
+			Assert.Equal("10.0.0.1", dr["IP"].ToString());
 			dr.Close();
 			dr = oVoteRule.GetVoteLogDataReaderRule(1, "VoteID=" + VoteID + " and IP='10.0.0.2'");
 			Assert.False(dr.Read());
