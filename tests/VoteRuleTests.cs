@@ -109,7 +109,7 @@ namespace Tests
 			DateTime EndDateTime = new DateTime(2020, 1, 1);
 			Assert.True(oVoteRule.UpdateVoteRule(VoteID, "晚饭", "Radio", 1, DateTime.Now, EndDateTime, "Published", 0));
 			VoteDataSet.Vote_VoteTBRow drVote = oVoteRule.FillVoteDataSetRule(1, "VoteID=" + VoteID).Vote_VoteTB[0];
-			Assert.Equal("晚饭 Radio 0 Enable " + EndDateTime, drVote.Title + " " + drVote.Style + " " + drVote.Limit + " " + drVote.State + " " + drVote.EndDateTime);
+			Assert.Equal("晚饭 Radio 0 Published " + EndDateTime, drVote.Title + " " + drVote.Style + " " + drVote.Limit + " " + drVote.State + " " + drVote.EndDateTime);
 
 			Assert.True(oVoteRule.RemoveVoteRule(VoteID.ToString()));
 			Assert.False(oVoteRule.RemoveVoteRule(VoteID.ToString()));
@@ -143,18 +143,20 @@ namespace Tests
 			Assert.True(oVoteRule.UpdateItemRule(1, "拉面", 5, "备注"));
 			Assert.Equal("拉面5", Counts(VoteID));
 			Assert.Equal("备注", oVoteRule.FillItemDataSetRule(1, "VoteItemID=1").Vote_ItemsTB[0].Remark);
-			Assert.False(oVoteRule.UpdateItemRule(1, "拉面", 0, "备注"));
+			Assert.True(oVoteRule.UpdateItemRule(1, "拉面", 0, "备注"));
+			Assert.Equal("拉面0", Counts(VoteID));
+			Assert.False(oVoteRule.UpdateItemRule(1, "拉面", -1, "备注"));
 			Assert.False(oVoteRule.UpdateItemRule(9, "拉面", 1, "备注"));
 		}
 
 		[Fact]
-		public void VoteLogIsFoundByIP()
+		public void VoteLogIsRecordedAndFoundByIP()
 		{
 			int VoteID = NewVote("午饭");
-			Assert.True(oVoteRule.InsertVoteLogRule(VoteID, "10.0.0.1", "", ""));
+			Assert.True(oVoteRule.InsertVoteLogRule(VoteID, "10.0.0.1", "tom", "备注"));
 			IDataReader dr = oVoteRule.GetVoteLogDataReaderRule(1, "VoteID=" + VoteID + " and IP='10.0.0.1'");
 			Assert.True(dr.Read());
-			Assert.Equal("10.0.0.1", dr["IP"].ToString());
+			Assert.Equal("10.0.0.1 tom 备注", dr["IP"] + " " + dr["Account"] + " " + dr["Remark"]);
 			dr.Close();
 			dr = oVoteRule.GetVoteLogDataReaderRule(1, "VoteID=" + VoteID + " and IP='10.0.0.2'");
 			Assert.False(dr.Read());

@@ -233,7 +233,7 @@ namespace BusinessRule
 			newVoteRow.UserID			=	pUserID;			//创建用户
 			newVoteRow.StartDateTime	=	pStartDateTime;		//开始时间
 			newVoteRow.EndDateTime		=	pEndDateTime;		//结束时间
-			newVoteRow.State			=	"Enable";			//状态
+			newVoteRow.State			=	pState;				//状态
 			newVoteRow.Limit			=	pLimit;				//限制
 
 			int count	= 	oVote.UpdateVote(newVoteRow);
@@ -351,7 +351,7 @@ namespace BusinessRule
 			newVoteItemRow.VoteID			= 	pVoteID;			//投票ID
 			newVoteItemRow.VoteItemContent	= 	pVoteItemContent;	//投票内容
 			newVoteItemRow.Count			= 	0;					//票数
-			newVoteItemRow.SortIndex		= 	0;					//序号
+			newVoteItemRow.SortIndex		= 	pSortIndex;			//序号
 			newVoteItemRow.Color			= 	"Red";				//颜色
 			newVoteItemRow.Remark			=	"投票项备注";		//备注
 
@@ -379,8 +379,8 @@ namespace BusinessRule
 					throw new ArgumentNullException("pVoteItemID");
 				if(pVoteItemContent==null || pVoteItemContent.Length==0)
 					throw new ArgumentNullException("pVoteItemContent");
-				if(pCount==0)
-					throw new ArgumentNullException("pCount");
+				if(pCount<0)
+					throw new ArgumentOutOfRangeException("pCount");
 			}
 			catch(Exception e)
 			{
@@ -478,8 +478,8 @@ namespace BusinessRule
 
 			newVoteLogRow.VoteID = pVoteID;
 			newVoteLogRow.IP = pIP;
-			newVoteLogRow.Account = "星河工作室";
-			newVoteLogRow.Remark = "星河投票系统1.0";
+			newVoteLogRow.Account = pAccount;
+			newVoteLogRow.Remark = pRemark;
 
 			int count = oVote.InsertVoteLog(newVoteLogRow);
 
