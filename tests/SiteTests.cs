@@ -55,6 +55,18 @@ namespace Tests
 			pBrowser.Post(fields.ToArray());
 			Assert.Equal(pAlerts, pBrowser.Alerts);
 		}
+
+		/// <summary>
+		/// 访客回发管理员页面中的删除按钮
+		/// </summary>
+		private void DeleteAsVisitor(Browser pAdmin, string pPage, string pText, string pPattern)
+		{
+			pAdmin.Get(pPage);
+			Browser visitor = new Browser(_Site.BaseUrl);
+			visitor.Url = pAdmin.Url;
+			visitor.Html = pAdmin.Html;
+			visitor.Post(pAdmin.NameAfter(pText, pPattern), "删除");
+		}
 		#endregion
 		[Fact]
 		public void SignInLandsOnManagementHome()
@@ -70,12 +82,32 @@ namespace Tests
 		[Fact]
 		public void ManagementPagesSendVisitorToLogin()
 		{
+			Browser admin = SignIn();
+			string VoteID = CreateVote(admin, "访客", "Radio", false, "甲");
 			Browser browser = new Browser(_Site.BaseUrl);
 			foreach (string page in new string[] { "Default", "index", "AddUser", "UserList", "NewVote", "VoteList", "VoteItems" })
 			{
-				browser.Get("/Manage/Vote/" + page + ".aspx");
+				browser.Get("/Manage/Vote/" + page + ".aspx?VoteID=" + VoteID);
 				Assert.StartsWith("您没有权限", browser.Alerts);
 				Assert.Contains("window.location.href='../Login/Login.aspx'", browser.Html);
+				Assert.DoesNotMatch("访客|甲|\\(Admin\\)", browser.Html);
+			}
+
+			// 访客回发的新增与删除都不执行
+			browser.Get("/Manage/Vote/AddUser.aspx");
+			browser.Post("UserNameTextBox", "闯入", "PasswordTextBox", "pw", "PowerDropDownList", "Admin", "btnSave", "保存");
+			browser.Get("/Manage/Vote/NewVote.aspx");
+			browser.Post("TitleTextBox", "闯入", "Style", "Radio", "btnSave", "保存");
+			browser.Get("/Manage/Vote/VoteItems.aspx?VoteID=" + VoteID);
+			browser.Post("ItemTextBox", "闯入", "btnSave", "新增");
+			DeleteAsVisitor(admin, "/Manage/Vote/UserList.aspx", "admin", "UserDataList\\$\\w+\\$btnAction");
+			DeleteAsVisitor(admin, "/Manage/Vote/VoteList.aspx", "<td>" + VoteID + "</td>", "VoteDataGrid\\$\\w+\\$btnAction");
+			DeleteAsVisitor(admin, "/Manage/Vote/VoteItems.aspx?VoteID=" + VoteID, "甲", "VoteItemsDataList\\$\\w+\\$btnAction");
+			foreach (string page in new string[] { "UserList", "VoteList", "VoteItems" })
+			{
+				admin.Get("/Manage/Vote/" + page + ".aspx?VoteID=" + VoteID);
+				Assert.DoesNotContain("闯入", admin.Html);
+				Assert.Contains(page == "UserList" ? "admin" : page == "VoteList" ? "访客" : "甲", admin.Html);
 			}
 		}
 

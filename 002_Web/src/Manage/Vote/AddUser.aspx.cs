@@ -73,6 +73,8 @@ namespace Web.Manage.Vote
 
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
+			if (CurrentUser.Power == "NO")
+				return;
 			InsertData();
 		}
 	}

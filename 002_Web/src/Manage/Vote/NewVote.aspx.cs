@@ -111,7 +111,8 @@ namespace Web.Manage.Vote
 			{
 				if(CurrentUser.Power == "NO")
 					this.Page.RegisterClientScriptBlock("alert", SysFunction.FormateScriptMessage("您没有权限查看该页面!", "../Login/Login.aspx"));
-				ShowOldData();
+				else
+					ShowOldData();
 			}
 		}
 		#region Web 窗体设计器生成的代码
@@ -142,6 +143,8 @@ namespace Web.Manage.Vote
 		/// <param name="e"></param>
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
+			if (CurrentUser.Power == "NO")
+				return;
 			if (Request["VoteID"] != null && Request.QueryString["VoteID"].Length >= 1)
 				UpdateData();
 			else

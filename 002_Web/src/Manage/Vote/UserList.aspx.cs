@@ -54,7 +54,8 @@ namespace Web.Manage.Vote
 			{
 				if(CurrentUser.Power == "NO")
 					this.Page.RegisterClientScriptBlock("alert", SysFunction.FormateScriptMessage("您没有权限查看该页面!" , "../Login/Login.aspx"));
-				BindUserDataList();
+				else
+					BindUserDataList();
 			}
 
 		}
@@ -87,6 +88,8 @@ namespace Web.Manage.Vote
 		/// <param name="e"></param>
 		private void UserDataList_ItemCommand(object source, System.Web.UI.WebControls.DataListCommandEventArgs e)
 		{
+			if(CurrentUser.Power == "NO")
+				return;
 			if(e.CommandName == "DelUser")
 			{
 				if (oVoteRule.RemoveUserRule(UserDataList.DataKeys[e.Item.ItemIndex].ToString()))

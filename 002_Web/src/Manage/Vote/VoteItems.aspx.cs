@@ -98,6 +98,7 @@ namespace Web.Manage.Vote {
 				if(CurrentUser.Power=="NO")
 				{
 					this.Page.RegisterClientScriptBlock("alert",SystemFramework.SysFunction.FormateScriptMessage("您没有权限查看该页面!","../Login/Login.aspx"));
+					return;
 				}
 				BindVoteItemsDataList();
 				ShowVoteInfo();
@@ -121,10 +122,14 @@ namespace Web.Manage.Vote {
 		#region 页面控件触发事件
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
+			if(CurrentUser.Power=="NO")
+				return;
 			this.InsertData();
 		}
 		private void VoteItemsDataList_ItemCommand(object source, System.Web.UI.WebControls.DataListCommandEventArgs e)
 		{
+			if(CurrentUser.Power=="NO")
+				return;
 			if(e.CommandName=="DelItem")
 			{
 				if(oVoteRule.RemoveItemRule(this.VoteItemsDataList.DataKeys[e.Item.ItemIndex].ToString()))

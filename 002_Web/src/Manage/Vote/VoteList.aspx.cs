@@ -39,6 +39,7 @@ namespace Web.Manage.Vote {
 				if(CurrentUser.Power=="NO")
 				{
 					this.Page.RegisterClientScriptBlock("alert",SystemFramework.SysFunction.FormateScriptMessage("您没有权限查看该页面!","../Login/Login.aspx"));
+					return;
 				}
 				oInitialDataGrid.InitialStyle(VoteDataGrid);
 				VoteDataGrid.PageSize=PageSize;
@@ -72,6 +73,8 @@ namespace Web.Manage.Vote {
 		#region 页面控件触发事件
 		private void VoteDataGrid_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
+			if(CurrentUser.Power=="NO")
+				return;
 			VoteDataGrid.CurrentPageIndex=e.NewPageIndex;
 			this.PageIndex=e.NewPageIndex;
 			this.BindVoteDataGrid();
@@ -92,6 +95,8 @@ namespace Web.Manage.Vote {
 		
 		private void VoteDataGrid_ItemCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
+			if(CurrentUser.Power=="NO")
+				return;
 			if(e.CommandName=="DelVote")
 			{
 				if(oVoteRule.RemoveVoteRule(this.VoteDataGrid.DataKeys[e.Item.ItemIndex].ToString()))
