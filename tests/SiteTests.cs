@@ -18,11 +18,11 @@ namespace Tests
 		}
 
 		#region 辅助
-		private Browser SignIn(string pPassword = "admin")
+		private Browser SignIn(string pUserName = "admin", string pPassword = "admin")
 		{
 			Browser browser = new Browser(_Site.BaseUrl);
 			browser.Get("/Manage/Login/Login.aspx");
-			browser.Post("UserNameTextBox", "admin", "PasswordTextBox", pPassword, "ImageButton1.x", "1", "ImageButton1.y", "1");
+			browser.Post("UserNameTextBox", pUserName, "PasswordTextBox", pPassword, "ImageButton1.x", "1", "ImageButton1.y", "1");
 			return browser;
 		}
 
@@ -71,7 +71,7 @@ namespace Tests
 		[Fact]
 		public void SignInLandsOnManagementHome()
 		{
-			Browser browser = SignIn("wrong");
+			Browser browser = SignIn("admin", "wrong");
 			Assert.Equal("对不起,您输入的用户名或密码有误!", browser.Alerts);
 			browser = SignIn();
 			Assert.Equal("/Manage/Vote/", browser.Url);
@@ -116,8 +116,9 @@ namespace Tests
 		{
 			Browser browser = SignIn();
 			browser.Get("/Manage/Vote/AddUser.aspx");
-			browser.Post("UserNameTextBox", "tom", "PasswordTextBox", "pw", "PowerDropDownList", "User", "btnSave", "保存");
+			browser.Post("UserNameTextBox", "tom", "PasswordTextBox", "it's", "PowerDropDownList", "User", "btnSave", "保存");
 			Assert.Equal("新增用户成功!", browser.Alerts);
+			Assert.Equal("/Manage/Vote/", SignIn("tom", "it's").Url);
 			browser.Get("/Manage/Vote/UserList.aspx");
 			browser.Post(browser.NameAfter("tom", "UserDataList\\$\\w+\\$btnAction"), "删除");
 			Assert.Equal("删除成功!", browser.Alerts);

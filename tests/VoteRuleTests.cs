@@ -61,7 +61,7 @@ namespace Tests
 		{
 			Assert.True(oVoteRule.InsertUserRule("tom", "pw", "User"));
 			VoteDataSet.Vote_UserTBRow drUser = oVoteRule.FillUserDataSetRule(-1, "UserName='tom'").Vote_UserTB[0];
-			Assert.Equal("pw", drUser.Password);
+			Assert.NotEqual("pw", drUser.Password);
 			Assert.Equal(DateTime.Now.Date, drUser.CreateDateTime.Date);
 
 			// Top N：按用户名倒序只取一行

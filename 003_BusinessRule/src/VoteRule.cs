@@ -82,7 +82,7 @@ namespace BusinessRule
 			VoteDataSet.Vote_UserTBRow newUserRow	=	oVoteDataSet.Vote_UserTB.NewVote_UserTBRow();
 
 			newUserRow.UserName			=	pUserName;			//用户名
-			newUserRow.Password			=	pPassword;			//密码
+			newUserRow.Password			=	SysFunction.HashPassword(pPassword);	//密码（加盐散列）
 			newUserRow.Power			=	pPower;				//权限
 			newUserRow.CreateDateTime	=	System.DateTime.Now;//创建日期
 

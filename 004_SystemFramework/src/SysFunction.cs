@@ -1,4 +1,5 @@
 using System;
+using System.Security.Cryptography;
 using SystemFramework.Helper.DataAccess;
 
 namespace SystemFramework
@@ -54,6 +55,33 @@ namespace SystemFramework
 		public static string SQLFilter(string pStr)
 		{
 			return SQLStrBuilder.SQLFilter(pStr);
+		}
+
+		/// <summary>
+		/// 密码的加盐散列（PBKDF2），保存为"PBKDF2$盐$散列"
+		/// </summary>
+		public static string HashPassword(string pPassword)
+		{
+			byte[] salt = new byte[16];
+			new RNGCryptoServiceProvider().GetBytes(salt);
+			return HashPassword(pPassword, salt);
+		}
+
+		/// <summary>
+		/// 检查密码是否与保存的散列相符；未散列保存的旧密码按原文比较
+		/// </summary>
+		public static bool CheckPassword(string pPassword, string pSavedPassword)
+		{
+			string[] parts = pSavedPassword.Split('$');
+			if (parts.Length != 3 || parts[0] != "PBKDF2")
+				return pPassword == pSavedPassword;
+			return HashPassword(pPassword, Convert.FromBase64String(parts[1])) == pSavedPassword;
+		}
+
+		private static string HashPassword(string pPassword, byte[] pSalt)
+		{
+			byte[] hash = new Rfc2898DeriveBytes(pPassword, pSalt, 10000, HashAlgorithmName.SHA256).GetBytes(32);
+			return "PBKDF2$" + Convert.ToBase64String(pSalt) + "$" + Convert.ToBase64String(hash);
 		}
 	}
 }

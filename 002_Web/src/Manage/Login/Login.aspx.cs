@@ -37,7 +37,7 @@ namespace Web.Manage.Login
 			//用循环的方式取出数据表中的数据,来匹配
 			while(dr.Read())
 			{
-				if (Password == dr["Password"].ToString())
+				if (SysFunction.CheckPassword(Password, dr["Password"].ToString()))
 				{
 					Session["UserName"] = dr["UserName"].ToString();
 					flag = 1;
@@ -96,7 +96,7 @@ namespace Web.Manage.Login
 
 		private void ImageButton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			CheckUser(SysFunction.SQLFilter(UserNameTextBox.Text) ,SysFunction.SQLFilter(PasswordTextBox.Text));
+			CheckUser(SysFunction.SQLFilter(UserNameTextBox.Text) ,PasswordTextBox.Text);
 		}
 		
 	}
