@@ -29,7 +29,7 @@ namespace Tests
 		private string CreateVote(Browser pBrowser, string pTitle, string pStyle, bool pLimit, params string[] pItems)
 		{
 			pBrowser.Get("/Manage/Vote/NewVote.aspx");
-			pBrowser.Post("TitleTextBox", pTitle, "Style", pStyle, "IsLimitCheckBox", pLimit ? "on" : null, "btnSave", "保存");
+			pBrowser.Post("TitleTextBox", pTitle, "Style", pStyle, "IsLimitCheckBox", pLimit ? "on" : null, "txtEndDateTime", "01/01/2100 08:00:00", "btnSave", "保存");
 			Assert.Equal("新增投票成功!", pBrowser.Alerts);
 			pBrowser.Get("/Manage/Vote/VoteList.aspx");
 			string VoteID = Regex.Match(pBrowser.Html, "<td>(\\d+)</td><td>" + pTitle + "</td>").Groups[1].Value;
@@ -143,11 +143,22 @@ namespace Tests
 			Assert.Equal("修改投票成功!", browser.Alerts);
 			browser.Get("/Manage/Vote/VoteList.aspx");
 			Assert.Matches("<td>" + VoteID + "</td><td>早饭</td><td>CheckBox</td><td>[^<]*2030", browser.Html);
-			Assert.Contains("<td>晚饭</td>", browser.Html);
+			Assert.Matches("<td>晚饭</td><td>CheckBox</td><td>[^<]*2100", browser.Html);
 
 			browser.Post(browser.NameAfter("<td>" + VoteID + "</td>", "VoteDataGrid\\$\\w+\\$btnAction"), "删除");
 			Assert.Equal("成功删除投票!", browser.Alerts);
 			Assert.DoesNotContain("早饭", browser.Html);
+
+			// 每页20个投票，翻到下一页
+			for (int i = 0; i < 20; i++)
+			{
+				browser.Get("/Manage/Vote/NewVote.aspx");
+				browser.Post("TitleTextBox", "翻页" + i, "Style", "Radio", "btnSave", "保存");
+			}
+			browser.Get("/Manage/Vote/VoteList.aspx");
+			Assert.DoesNotContain("<td>晚饭</td>", browser.Html);
+			browser.Post("__EVENTTARGET", Regex.Match(browser.Html, "__doPostBack\\(&#39;(VoteDataGrid[^&]+)&#39;").Groups[1].Value);
+			Assert.Contains("<td>晚饭</td>", browser.Html);
 		}
 
 		[Fact]
@@ -169,6 +180,7 @@ namespace Tests
 			Browser browser = SignIn();
 			string VoteID = CreateVote(browser, "周末", "Radio", true, "爬山", "看电影");
 			Vote(browser, "/Manage/Vote/CallVote.aspx?VoteID=" + VoteID, "投票成功!", "爬山");
+			Vote(browser, "/VoteSample.aspx?VoteID=" + VoteID, "");
 			Vote(browser, "/VoteSample.aspx?VoteID=" + VoteID, "投票成功!", "看电影");
 			Vote(browser, "/VoteSample.aspx?VoteID=" + VoteID, "您的IP已经投过票了!", "看电影");
 

@@ -184,7 +184,8 @@ namespace Web
 			if(VoteStyle=="Radio")
 			{
 				Result=oVoteRule.UpdateItemCountRule(MyRadioButtonList.SelectedValue);
-				oVoteRule.InsertVoteLogRule(VoteID,SystemFramework.SysVariable.UserHostAddress,"蓝滨投票系统","蓝滨投票系统");
+				if(Result)
+					oVoteRule.InsertVoteLogRule(VoteID,SystemFramework.SysVariable.UserHostAddress,"蓝滨投票系统","蓝滨投票系统");
 			}
 			else if(VoteStyle=="CheckBox")
 			{
@@ -200,7 +201,8 @@ namespace Web
 					ItemIDs=ItemIDs.Substring(0,ItemIDs.Length-1);
 				}
 				Result=oVoteRule.UpdateItemCountRule(ItemIDs);
-				oVoteRule.InsertVoteLogRule(VoteID,SystemFramework.SysVariable.UserHostAddress,"蓝滨投票系统","蓝滨投票系统");
+				if(Result)
+					oVoteRule.InsertVoteLogRule(VoteID,SystemFramework.SysVariable.UserHostAddress,"蓝滨投票系统","蓝滨投票系统");
 			}
 			if(Result)
 			{

@@ -31,7 +31,9 @@ namespace Web.Manage.Vote
 			string Title = TitleTextBox.Text.Trim();
 			int Limit = 0;
 			DateTime BeginDateTime = DateTime.Now;
-			DateTime EndDateTime = DateTime.Now.AddYears(1);
+			DateTime EndDateTime;
+			if (!DateTime.TryParse(txtEndDateTime.Text, out EndDateTime))
+				EndDateTime = DateTime.Now.AddYears(1);
 			string State = StateCode.Published.ToString();
 			string Style = "";
 			if (Radio.Checked) Style = "Radio"; else Style = "CheckBox";
@@ -49,7 +51,9 @@ namespace Web.Manage.Vote
 			string Title = TitleTextBox.Text.Trim();
 			int Limit = 0;
 			DateTime BeginDateTime = DateTime.Now;
-		    DateTime EndDateTime = DateTime.Parse(txtEndDateTime.Text);
+			DateTime EndDateTime;
+			if (!DateTime.TryParse(txtEndDateTime.Text, out EndDateTime))
+				EndDateTime = DateTime.Now.AddYears(1);
 			string State = StateCode.Published.ToString();
 			string Style = "";
 			if (Radio.Checked) Style = "Radio"; else Style = "CheckBox";

@@ -15,7 +15,7 @@ namespace Web.Manage.Vote {
 		private void BindVoteDataGrid()
 		{
 			SearchCondition=" 1=1 Order By VoteID DESC";
-			DataSet oDataSet=oVoteRule.FillVoteDataSetRule(PageSize,SearchCondition);
+			DataSet oDataSet=oVoteRule.FillVoteDataSetRule(-1,SearchCondition);
 			VoteDataGrid.DataSource=oDataSet.Tables[0].DefaultView;
 			VoteDataGrid.DataBind();
 			BtnControl();
