@@ -33,7 +33,7 @@ namespace Web.Base
 		/// </summary>
 		public string DataGridSortCommand(object source, DataGridSortCommandEventArgs e, string SortExpression)
 		{
-			if (SortExpression.IndexOf(e.SortExpression) != -1 && SortExpression.IndexOf("ASC") != -1)
+			if (SortExpression == e.SortExpression + " ASC")
 			{
 				SortExpression = e.SortExpression + " DESC";
 			}

@@ -236,7 +236,7 @@ namespace Web.Base
 		{
 			get
 			{
-				_QueryString += "PageState=" + Server.UrlEncode(PageState.ToString());
+				_QueryString = "PageState=" + Server.UrlEncode(PageState.ToString());
 				_QueryString += "&PageSize=" + Server.UrlEncode(PageSize.ToString());
 				_QueryString += "&PageIndex=" + Server.UrlEncode(PageIndex.ToString());
 				_QueryString += "&SearchCondition=" + Server.UrlEncode(SearchCondition);

@@ -106,11 +106,10 @@ namespace Web.Manage.Vote
 
 		private void UserDataList_ItemCreated(object sender, System.Web.UI.WebControls.DataListItemEventArgs e)
 		{   
-			//绑定删除按钮的事件
-			foreach (DataListItem item in UserDataList.Items)
-			{
-				((Button)item.FindControl("btnAction")).Attributes.Add("onclick","return confirm('您真的要删除此用户吗？')");
-			}//End Loop
+			//绑定本项删除按钮的事件
+			Button btnAction = (Button)e.Item.FindControl("btnAction");
+			if (btnAction != null)
+				btnAction.Attributes.Add("onclick","return confirm('您真的要删除此用户吗？')");
 		}
 	}
 }
