@@ -151,10 +151,7 @@ namespace Tests
 
 			// 每页20个投票，翻到下一页
 			for (int i = 0; i < 20; i++)
-			{
-				browser.Get("/Manage/Vote/NewVote.aspx");
-				browser.Post("TitleTextBox", "翻页" + i, "Style", "Radio", "btnSave", "保存");
-			}
+				CreateVote(browser, "翻页" + i, "Radio", false);
 			browser.Get("/Manage/Vote/VoteList.aspx");
 			Assert.DoesNotContain("<td>晚饭</td>", browser.Html);
 			browser.Post("__EVENTTARGET", Regex.Match(browser.Html, "__doPostBack\\(&#39;(VoteDataGrid[^&]+)&#39;").Groups[1].Value);
