@@ -24,7 +24,7 @@ namespace Tests
 		public SiteFixture()
 		{
 			string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-			CopyDirectory(Path.Combine(root, "002_Web/src"), _WebRoot);
+			CopyDirectory(Path.Combine(root, "Web/src"), _WebRoot);
 			File.Delete(Path.Combine(_WebRoot, "App_Data/Vote.db"));
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
