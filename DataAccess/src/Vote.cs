@@ -418,7 +418,7 @@ namespace DataAccess
             string sqlUpdate =
                 "UPDATE Vote_ItemsTB SET VoteItemContent = @VoteItemContent, Count = @Count,  Remark = @Remark " +
                 "WHERE (VoteItemID = @VoteItemID)";
-            OleDbParameter[] arrParams = new OleDbParameter[7];
+            OleDbParameter[] arrParams = new OleDbParameter[4];
             arrParams[0] = new OleDbParameter("@VoteItemContent", pVoteItemContent);
             arrParams[1] = new OleDbParameter("@Count", pCount);
             arrParams[2] = new OleDbParameter("@Remark", pRemark);

@@ -37,7 +37,7 @@ namespace Web
 
 		protected void Application_Error(Object sender, EventArgs e)
 		{
-			if(SystemFramework.SysVariable.CurrentUrl.ToString().IndexOf("#")!=-1)
+			if(SystemFramework.SysVariable.CurrentUrl.IndexOf("#")!=-1)
 			{
 				return;
 			}

@@ -193,7 +193,7 @@ namespace Web
 				{
 					if(MyListItem.Selected)
 					{
-						ItemIDs=ItemIDs+MyListItem.Value.ToString()+",";
+						ItemIDs=ItemIDs+MyListItem.Value+",";
 					}
 				}
 				if(ItemIDs.Length>0)

@@ -134,7 +134,7 @@ namespace Web.Manage.Vote
 				foreach (ListItem myItem in MyCheckBoxList.Items)
 				{
 					if (myItem.Selected)
-						strVoteItemsID = strVoteItemsID + myItem.Value.ToString() + ",";
+						strVoteItemsID = strVoteItemsID + myItem.Value + ",";
 				}
 				if (strVoteItemsID.Length > 0)
 				{
