@@ -15,7 +15,7 @@ namespace SystemFramework.Helper.DataAccess
 
 		#region 准备命令
 		/// <summary>
-		/// 生成命令并加入参数，跳过为null的参数
+		/// 生成命令并加入参数
 		/// </summary>
 		private static OleDbCommand PrepareCommand(OleDbConnection connection, CommandType commandType, string commandText, OleDbParameter[] commandParameters)
 		{
@@ -24,10 +24,7 @@ namespace SystemFramework.Helper.DataAccess
 			if (commandParameters != null)
 			{
 				foreach (OleDbParameter parameter in commandParameters)
-				{
-					if (parameter != null)
-						command.Parameters.Add(parameter);
-				}
+					command.Parameters.Add(parameter);
 			}
 			return command;
 		}
